@@ -98,11 +98,12 @@ namespace plugins
 
             if (url.StartsWith("https"))
             {
+                ServicePointManager.ServerCertificateValidationCallback = ValidaCertificado;
             }
 
             // The signed XML is placed inside nfseDadosMsg as raw markup, not escaped. The
             // operation element name used here must match the operation expected by the endpoint.
-            string soap = "<soapenv:Envelope xmlns=\"http://nfse.abrasf.org.br\" xmlns:soapenv=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"><soapenv:Header/><soapenv:Body><RecepcionarLoteRps><nfseCabecMsg>" + CABECALHO + "</nfseCabecMsg><nfseDadosMsg>" + orig + "</nfseDadosMsg></RecepcionarLoteRps></soapenv:Body></soapenv:Envelope>";
+            string soap = "<soapenv:Envelope xmlns=\"http://nfse.abrasf.org.br\" xmlns:soapenv=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"><soapenv:Header/><soapenv:Body><RecepcionarLoteRpsRequest><nfseCabecMsg>" + CABECALHO + "</nfseCabecMsg><nfseDadosMsg>" + orig + "</nfseDadosMsg></RecepcionarLoteRpsRequest></soapenv:Body></soapenv:Envelope>";
             Log.WriteLine("Envelope SOAP: " + soap);
 
             string resp = Transmite(url, certificado, "RecepcionarLoteRps", soap);
@@ -139,6 +140,30 @@ namespace plugins
             int intervalo,
             ref String resposta)
         {
+            BeltaroEnviarLoteRps(envio, url, certificado, ref resposta);
+
+            System.Xml.XmlDocument xmlResp = new System.Xml.XmlDocument();
+            xmlResp.LoadXml(resposta);
+            System.Xml.XmlNodeList listProtocolo = xmlResp.GetElementsByTagName("Protocolo", "*");
+            // Without a Protocolo the send failed, and its reply is the answer.
+            if (listProtocolo.Count == 0)
+                return;
+            protocolo = listProtocolo[0].InnerText;
+
+            BeltaroConsultarLoteRpsEnvio consulta = new BeltaroConsultarLoteRpsEnvio();
+            consulta.ConsultarLoteRpsEnvio = new ConsultarLoteRpsEnvio();
+            consulta.ConsultarLoteRpsEnvio.Prestador = new tcIdentificacaoPrestador();
+            consulta.ConsultarLoteRpsEnvio.Prestador.CpfCnpj = envio.EnviarLoteRpsEnvio.LoteRps.CpfCnpj;
+            consulta.ConsultarLoteRpsEnvio.Prestador.InscricaoMunicipal = envio.EnviarLoteRpsEnvio.LoteRps.InscricaoMunicipal;
+            consulta.ConsultarLoteRpsEnvio.Protocolo = protocolo;
+
+            for (int i = 0; i < tentativas; i++)
+            {
+                System.Threading.Thread.Sleep(intervalo);
+                BeltaroConsultarLoteRps(consulta, url, certificado, ref resposta);
+                if (resposta.Contains("<Situacao>4</Situacao>"))
+                    break;
+            }
         }
 
        // CONSULTAR LOTE - POST
@@ -179,6 +204,7 @@ namespace plugins
 
             if (url.StartsWith("https"))
             {
+                ServicePointManager.ServerCertificateValidationCallback = ValidaCertificado;
             }
 
             string soap = "<soapenv:Envelope xmlns=\"http://nfse.abrasf.org.br\" xmlns:soapenv=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"><soapenv:Header/><soapenv:Body><ConsultarLoteRpsRequest><nfseCabecMsg>" + CABECALHO + "</nfseCabecMsg><nfseDadosMsg>" + orig + "</nfseDadosMsg></ConsultarLoteRpsRequest></soapenv:Body></soapenv:Envelope>";
@@ -230,6 +256,7 @@ namespace plugins
 
             if (url.StartsWith("https"))
             {
+                ServicePointManager.ServerCertificateValidationCallback = ValidaCertificado;
             }
 
             string soap = "<soapenv:Envelope xmlns=\"http://nfse.abrasf.org.br\" xmlns:soapenv=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"><soapenv:Header/><soapenv:Body><ConsultarNfsePorRpsRequest><nfseCabecMsg>" + CABECALHO + "</nfseCabecMsg><nfseDadosMsg>" + orig + "</nfseDadosMsg></ConsultarNfsePorRpsRequest></soapenv:Body></soapenv:Envelope>";
@@ -277,6 +304,7 @@ namespace plugins
 
             if (url.StartsWith("https"))
             {
+                ServicePointManager.ServerCertificateValidationCallback = ValidaCertificado;
             }
 
             string soap = "<soapenv:Envelope xmlns=\"http://nfse.abrasf.org.br\" xmlns:soapenv=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"><soapenv:Header/><soapenv:Body><ConsultarNfseFaixaRequest><nfseCabecMsg>" + CABECALHO + "</nfseCabecMsg><nfseDadosMsg>" + orig + "</nfseDadosMsg></ConsultarNfseFaixaRequest></soapenv:Body></soapenv:Envelope>";
@@ -332,6 +360,7 @@ namespace plugins
 
             if (url.StartsWith("https"))
             {
+                ServicePointManager.ServerCertificateValidationCallback = ValidaCertificado;
             }
 
             string soap = "<soapenv:Envelope xmlns=\"http://nfse.abrasf.org.br\" xmlns:soapenv=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"><soapenv:Header/><soapenv:Body><CancelarNfseRequest><nfseCabecMsg>" + CABECALHO + "</nfseCabecMsg><nfseDadosMsg>" + orig + "</nfseDadosMsg></CancelarNfseRequest></soapenv:Body></soapenv:Envelope>";
@@ -382,9 +411,9 @@ namespace plugins
                 dest.LoteRps.ListaRps[i].InfDeclaracaoPrestacaoServico = new nfse_infisc_v4_rtc.tcInfDeclaracaoPrestacaoServico();
                 destdds = dest.LoteRps.ListaRps[i].InfDeclaracaoPrestacaoServico;
 
-                // Every declaration receives the batch Id, not an Id of its own. This Id is what
-                // the InfDeclaracaoPrestacaoServico signature references.
-                destdds.Id = orig.EnviarLoteRpsEnvio.LoteRps.Id;
+                // Each declaration keeps its own Id, which the InfDeclaracaoPrestacaoServico
+                // signature references.
+                destdds.Id = orig.EnviarLoteRpsEnvio.LoteRps.ListaRps[i].InfDeclaracaoPrestacaoServico.Id;
 
                 nfsetipos.tcInfDeclaracaoPrestacaoServico origidds = orig.EnviarLoteRpsEnvio.LoteRps.ListaRps[i].InfDeclaracaoPrestacaoServico;
 
@@ -657,9 +686,8 @@ namespace plugins
             // finNFSe is always Item0 here. No source value is read for it.
             valoresDest.finNFSe = nfse_infisc_v4_rtc.TSRTCFinNFSe.Item0;
             valoresDest.indFinal = nfse_infisc_v4_rtc.TSRTCIndFinal.Item0;
-            // Any non-empty indFinal maps to Item1, so "0" also becomes Item1. Only null or empty
-            // gives Item0.
-            valoresDest.indFinal = string.IsNullOrEmpty(declaracaoOrig.IBSCBS.indFinal) ? nfse_infisc_v4_rtc.TSRTCIndFinal.Item0 : nfse_infisc_v4_rtc.TSRTCIndFinal.Item1;
+            // "1" maps to Item1. "0", unknown values and null give Item0.
+            valoresDest.indFinal = declaracaoOrig.IBSCBS.indFinal == "1" ? nfse_infisc_v4_rtc.TSRTCIndFinal.Item1 : nfse_infisc_v4_rtc.TSRTCIndFinal.Item0;
             valoresDest.cIndOp = declaracaoOrig.IBSCBS.cIndOp;
 
             valoresDest.tpOper = nfse_infisc_v4_rtc.TSRTCTpOper.Item1;
