@@ -11,6 +11,30 @@ namespace nfsecomum
     public static class AssinadorXml
     {
         /// <summary>
+        /// Finds the referenced element by its atributoId attribute, whatever the value: the
+        /// default lookup refuses an Id that is not an NCName, such as "cancelamento:123".
+        /// </summary>
+        private class SignedXmlPorAtributo : SignedXml
+        {
+            private readonly String atributoId;
+
+            public SignedXmlPorAtributo(XmlDocument documento, String atributoId) : base(documento)
+            {
+                this.atributoId = atributoId;
+            }
+
+            public override XmlElement GetIdElement(XmlDocument documento, String id)
+            {
+                foreach (XmlElement elemento in documento.GetElementsByTagName("*"))
+                {
+                    if (elemento.GetAttribute(atributoId) == id)
+                        return elemento;
+                }
+                return null;
+            }
+        }
+
+        /// <summary>
         /// Signs every element named tag. The Reference is "#" plus the element's atributoId
         /// value, or the whole document when atributoId is null. The Signature is inserted right
         /// after the signed element. complemento is passed as null by every caller and unused.
@@ -25,7 +49,7 @@ namespace nfsecomum
 
             foreach (XmlElement elemento in elementos)
             {
-                SignedXml assinatura = new SignedXml(documento);
+                SignedXml assinatura = new SignedXmlPorAtributo(documento, atributoId);
                 assinatura.SigningKey = certificado.PrivateKey;
 
                 Reference referencia = new Reference(atributoId == null ? "" : "#" + elemento.GetAttribute(atributoId));
