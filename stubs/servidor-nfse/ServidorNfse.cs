@@ -61,8 +61,8 @@ namespace servidor_nfse
         private readonly List<Nfse> notas = new List<Nfse>();
         private int ultimoProtocolo;
 
-        /// <summary>Each batch as received (the message the plug-in signed), by protocol.</summary>
-        public readonly Dictionary<String, String> Lotes = new Dictionary<String, String>();
+        /// <summary>Each message as received (the document the plug-in signed), in order.</summary>
+        public readonly List<String> Mensagens = new List<String>();
         public readonly String Url;
 
         public ServidorNfse(int porta)
@@ -178,13 +178,14 @@ namespace servidor_nfse
             String conteudo;
             lock (notas)
             {
+                Mensagens.Add(mensagem);
                 try
                 {
                     VerificaAssinaturas(documento);
                     switch (operacao)
                     {
                         case "RecepcionarLoteRpsRequest":
-                            conteudo = RecepcionaLote(documento, mensagem);
+                            conteudo = RecepcionaLote(documento);
                             break;
                         case "ConsultarLoteRpsRequest":
                             conteudo = ConsultaLote(documento);
@@ -228,7 +229,7 @@ namespace servidor_nfse
             }
         }
 
-        private String RecepcionaLote(XmlDocument documento, String mensagem)
+        private String RecepcionaLote(XmlDocument documento)
         {
             String prestador = Prestador(documento);
             XmlNodeList declaracoes = documento.GetElementsByTagName("InfDeclaracaoPrestacaoServico");
@@ -245,7 +246,6 @@ namespace servidor_nfse
             }
 
             String protocolo = (++ultimoProtocolo).ToString();
-            Lotes[protocolo] = mensagem;
             foreach (XmlElement declaracao in declaracoes)
             {
                 Nfse nota = new Nfse();
