@@ -132,7 +132,7 @@ namespace servidor_nfse
         /// Operation + "Request"; the message is the markup inside nfseDadosMsg, read as a
         /// document of its own. Anything else throws, and the caller answers with a SOAP Fault.
         /// </summary>
-        public String Processa(String envelope)
+        private String Processa(String envelope)
         {
             XmlDocument soap = new XmlDocument();
             soap.LoadXml(envelope);
@@ -143,27 +143,33 @@ namespace servidor_nfse
             // standalone form from the send and cancel replies and the single-quoted form from
             // the range query, and loads the other query replies as they come.
             String raiz, declaracao;
+            Func<XmlDocument, String> atende;
             switch (operacao)
             {
                 case "RecepcionarLoteRpsRequest":
                     raiz = "EnviarLoteRpsResposta";
                     declaracao = DECLARACAO;
+                    atende = RecepcionaLote;
                     break;
                 case "ConsultarLoteRpsRequest":
                     raiz = "ConsultarLoteRpsResposta";
                     declaracao = "";
+                    atende = ConsultaLote;
                     break;
                 case "ConsultarNfsePorRpsRequest":
                     raiz = "ConsultarNfseRpsResposta";
                     declaracao = "";
+                    atende = ConsultaRps;
                     break;
                 case "ConsultarNfseFaixaRequest":
                     raiz = "ConsultarNfseFaixaResposta";
                     declaracao = "<?xml version='1.0' encoding='utf-8'?>";
+                    atende = ConsultaFaixa;
                     break;
                 case "CancelarNfseRequest":
                     raiz = "CancelarNfseResposta";
                     declaracao = DECLARACAO;
+                    atende = Cancela;
                     break;
                 default:
                     throw new Exception("Operação desconhecida: " + operacao);
@@ -182,24 +188,7 @@ namespace servidor_nfse
                 try
                 {
                     VerificaAssinaturas(documento);
-                    switch (operacao)
-                    {
-                        case "RecepcionarLoteRpsRequest":
-                            conteudo = RecepcionaLote(documento);
-                            break;
-                        case "ConsultarLoteRpsRequest":
-                            conteudo = ConsultaLote(documento);
-                            break;
-                        case "ConsultarNfsePorRpsRequest":
-                            conteudo = ConsultaRps(documento);
-                            break;
-                        case "ConsultarNfseFaixaRequest":
-                            conteudo = ConsultaFaixa(documento);
-                            break;
-                        default:
-                            conteudo = Cancela(documento);
-                            break;
-                    }
+                    conteudo = atende(documento);
                 }
                 catch (MensagemRetorno erro)
                 {
