@@ -390,10 +390,12 @@ namespace plugins
 
             if (orig.EnviarLoteRpsEnvio.LoteRps.CpfCnpj.ItemElementName == ItemChoiceType.Cpf)
             {
+                dest.LoteRps.CpfCnpj.ItemElementName = nfse_infisc_v4_rtc.ItemChoiceType.Cpf;
                 dest.LoteRps.CpfCnpj.Item = orig.EnviarLoteRpsEnvio.LoteRps.CpfCnpj.Item;
             }
             else
             {
+                dest.LoteRps.CpfCnpj.ItemElementName = nfse_infisc_v4_rtc.ItemChoiceType.Cnpj;
                 dest.LoteRps.CpfCnpj.Item = orig.EnviarLoteRpsEnvio.LoteRps.CpfCnpj.Item;
             }
 
@@ -575,8 +577,9 @@ namespace plugins
 
                 destdds.Prestador = new nfse_infisc_v4_rtc.tcIdentificacaoPrestador();
                 destdds.Prestador.CpfCnpj = new nfse_infisc_v4_rtc.tcCpfCnpj();
-                // The provider document comes from the batch CpfCnpj, not from each declaration.
-                // ItemElementName is not set on this object.
+                // The provider document, and whether it is a CPF or a CNPJ, comes from the batch
+                // CpfCnpj, not from each declaration.
+                destdds.Prestador.CpfCnpj.ItemElementName = dest.LoteRps.CpfCnpj.ItemElementName;
                 destdds.Prestador.CpfCnpj.Item = dest.LoteRps.CpfCnpj.Item;
                 destdds.Prestador.InscricaoMunicipal = origidds.Prestador.InscricaoMunicipal;
 
@@ -896,6 +899,7 @@ namespace plugins
             nfse_infisc_v4_rtc.ConsultarNfseRpsEnvio dest = new nfse_infisc_v4_rtc.ConsultarNfseRpsEnvio();
             dest.Prestador = new nfse_infisc_v4_rtc.tcIdentificacaoPrestador();
             dest.Prestador.CpfCnpj = new nfse_infisc_v4_rtc.tcCpfCnpj();
+            dest.Prestador.CpfCnpj.ItemElementName = (orig.Prestador.CpfCnpj.ItemElementName == ItemChoiceType.Cpf) ? nfse_infisc_v4_rtc.ItemChoiceType.Cpf : nfse_infisc_v4_rtc.ItemChoiceType.Cnpj;
             dest.Prestador.CpfCnpj.Item = orig.Prestador.CpfCnpj.Item;
             dest.Prestador.InscricaoMunicipal = orig.Prestador.InscricaoMunicipal;
 
@@ -912,6 +916,7 @@ namespace plugins
             nfse_infisc_v4_rtc.ConsultarNfseFaixaEnvio dest = new nfse_infisc_v4_rtc.ConsultarNfseFaixaEnvio();
             dest.Prestador = new nfse_infisc_v4_rtc.tcIdentificacaoPrestador();
             dest.Prestador.CpfCnpj = new nfse_infisc_v4_rtc.tcCpfCnpj();
+            dest.Prestador.CpfCnpj.ItemElementName = (orig.Prestador.CpfCnpj.ItemElementName == ItemChoiceType.Cpf) ? nfse_infisc_v4_rtc.ItemChoiceType.Cpf : nfse_infisc_v4_rtc.ItemChoiceType.Cnpj;
             dest.Prestador.CpfCnpj.Item = orig.Prestador.CpfCnpj.Item;
             dest.Prestador.InscricaoMunicipal = orig.Prestador.InscricaoMunicipal;
 
@@ -931,6 +936,7 @@ namespace plugins
             dest.Pedido.InfPedidoCancelamento = new nfse_infisc_v4_rtc.tcInfPedidoCancelamento();
             dest.Pedido.InfPedidoCancelamento.IdentificacaoNfse = new nfse_infisc_v4_rtc.tcIdentificacaoNfse();
             dest.Pedido.InfPedidoCancelamento.IdentificacaoNfse.CpfCnpj = new nfse_infisc_v4_rtc.tcCpfCnpj();
+            dest.Pedido.InfPedidoCancelamento.IdentificacaoNfse.CpfCnpj.ItemElementName = (orig.Pedido.InfPedidoCancelamento.IdentificacaoNfse.CpfCnpj.ItemElementName == ItemChoiceType.Cpf) ? nfse_infisc_v4_rtc.ItemChoiceType.Cpf : nfse_infisc_v4_rtc.ItemChoiceType.Cnpj;
             dest.Pedido.InfPedidoCancelamento.IdentificacaoNfse.CpfCnpj.Item = orig.Pedido.InfPedidoCancelamento.IdentificacaoNfse.CpfCnpj.Item;
             dest.Pedido.InfPedidoCancelamento.IdentificacaoNfse.InscricaoMunicipal = orig.Pedido.InfPedidoCancelamento.IdentificacaoNfse.InscricaoMunicipal;
 
@@ -2083,11 +2089,13 @@ namespace plugins
         {
             String cnumnota = "";
             String ccnpj = "";
+            String ctipo = "";
             String cdata = "";
             //#####################################################
 
             cnumnota = envio.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.IdentificacaoNfse.Numero;
             ccnpj = envio.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.IdentificacaoNfse.CpfCnpj.Item;
+            ctipo = envio.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.IdentificacaoNfse.CpfCnpj.ItemElementName.ToString();
             // The confirmation time is the local clock at conversion time, not a value sent by the
             // city.
             cdata = System.DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss");
@@ -2096,9 +2104,9 @@ namespace plugins
 
 
 
-            // The document is always written under a Cnpj tag, even when the request holds a CPF.
-            // The cancellation code is fixed at 2.
-            String retorno = "<RetCancelamento><NfseCancelamento versao=\"2.01\"><Confirmacao><Pedido><InfPedidoCancelamento><IdentificacaoNfse><Numero>" + cnumnota + "</Numero><CpfCnpj><Cnpj>" + ccnpj + "</Cnpj></CpfCnpj><InscricaoMunicipal>" + envio.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.IdentificacaoNfse.InscricaoMunicipal + "</InscricaoMunicipal><CodigoMunicipio>" + envio.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.IdentificacaoNfse.CodigoMunicipio + "</CodigoMunicipio></IdentificacaoNfse><CodigoCancelamento>2</CodigoCancelamento></InfPedidoCancelamento></Pedido><DataHora>" + cdata + "</DataHora></Confirmacao></NfseCancelamento></RetCancelamento>";
+            // The document is written under the Cpf or Cnpj tag of the request. The cancellation
+            // code is fixed at 2.
+            String retorno = "<RetCancelamento><NfseCancelamento versao=\"2.01\"><Confirmacao><Pedido><InfPedidoCancelamento><IdentificacaoNfse><Numero>" + cnumnota + "</Numero><CpfCnpj><" + ctipo + ">" + ccnpj + "</" + ctipo + "></CpfCnpj><InscricaoMunicipal>" + envio.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.IdentificacaoNfse.InscricaoMunicipal + "</InscricaoMunicipal><CodigoMunicipio>" + envio.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.IdentificacaoNfse.CodigoMunicipio + "</CodigoMunicipio></IdentificacaoNfse><CodigoCancelamento>2</CodigoCancelamento></InfPedidoCancelamento></Pedido><DataHora>" + cdata + "</DataHora></Confirmacao></NfseCancelamento></RetCancelamento>";
 
             return retorno;
 

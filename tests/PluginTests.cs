@@ -34,6 +34,7 @@ namespace tests
     public class PluginTests : IClassFixture<Servidor>
     {
         private const String CNPJ = "11222333000181";
+        private const String CPF = "12345678909";
         private readonly plugins.plugin_infisc_v4_rtc conversor = new plugins.plugin_infisc_v4_rtc();
         private readonly IPluginSolucao plugin;
         private readonly X509Certificate2 certificado = new X509Certificate2("certificado-teste.pfx", "1234");
@@ -45,23 +46,25 @@ namespace tests
             servico = servidor.Servico;
         }
 
-        private static BeltaroEnviarLoteRpsEnvio Lote(String cnpj, String inscricao)
+        private static BeltaroEnviarLoteRpsEnvio Lote(String cpfCnpj, String inscricao)
         {
             BeltaroEnviarLoteRpsEnvio envio = new BeltaroEnviarLoteRpsEnvio();
             using (System.IO.StreamReader leitor = new System.IO.StreamReader("lote.xml"))
             {
                 envio.EnviarLoteRpsEnvio = (nfsetipos.EnviarLoteRpsEnvio)new System.Xml.Serialization.XmlSerializer(typeof(nfsetipos.EnviarLoteRpsEnvio)).Deserialize(leitor);
             }
-            envio.EnviarLoteRpsEnvio.LoteRps.CpfCnpj.Item = cnpj;
+            envio.EnviarLoteRpsEnvio.LoteRps.CpfCnpj = Prestador(cpfCnpj, inscricao).CpfCnpj;
             envio.EnviarLoteRpsEnvio.LoteRps.InscricaoMunicipal = inscricao;
             return envio;
         }
 
-        private static nfsetipos.tcIdentificacaoPrestador Prestador(String cnpj, String inscricao)
+        /// <summary>A provider identified by a CPF (11 digits) or a CNPJ.</summary>
+        private static nfsetipos.tcIdentificacaoPrestador Prestador(String cpfCnpj, String inscricao)
         {
             nfsetipos.tcIdentificacaoPrestador prestador = new nfsetipos.tcIdentificacaoPrestador();
             prestador.CpfCnpj = new nfsetipos.tcCpfCnpj();
-            prestador.CpfCnpj.Item = cnpj;
+            prestador.CpfCnpj.ItemElementName = cpfCnpj.Length == 11 ? nfsetipos.ItemChoiceType.Cpf : nfsetipos.ItemChoiceType.Cnpj;
+            prestador.CpfCnpj.Item = cpfCnpj;
             prestador.InscricaoMunicipal = inscricao;
             return prestador;
         }
@@ -84,7 +87,35 @@ namespace tests
             return resposta;
         }
 
-        private String Cancela(String cnpj, String inscricao, String numero)
+        private String ConsultaRps(String cpfCnpj, String inscricao, String numero)
+        {
+            BeltaroConsultarNfseRpsEnvio envio = new BeltaroConsultarNfseRpsEnvio();
+            envio.ConsultarNfseRpsEnvio = new nfsetipos.ConsultarNfseRpsEnvio();
+            envio.ConsultarNfseRpsEnvio.Prestador = Prestador(cpfCnpj, inscricao);
+            envio.ConsultarNfseRpsEnvio.IdentificacaoRps = new nfsetipos.tcIdentificacaoRps();
+            envio.ConsultarNfseRpsEnvio.IdentificacaoRps.Numero = numero;
+            envio.ConsultarNfseRpsEnvio.IdentificacaoRps.Serie = "E";
+            envio.ConsultarNfseRpsEnvio.IdentificacaoRps.Tipo = 1;
+            String resposta = "";
+            plugin.BeltaroConsultarNfseRps(envio, servico.Url, certificado, ref resposta);
+            return resposta;
+        }
+
+        private String ConsultaFaixa(String cpfCnpj, String inscricao, String inicial, String final)
+        {
+            BeltaroConsultarNfseEnvio envio = new BeltaroConsultarNfseEnvio();
+            envio.ConsultarNfseFaixaEnvio = new nfsetipos.ConsultarNfseFaixaEnvio();
+            envio.ConsultarNfseFaixaEnvio.Prestador = Prestador(cpfCnpj, inscricao);
+            envio.ConsultarNfseFaixaEnvio.Faixa = new nfsetipos.ConsultarNfseFaixaEnvioFaixa();
+            envio.ConsultarNfseFaixaEnvio.Faixa.NumeroNfseInicial = inicial;
+            envio.ConsultarNfseFaixaEnvio.Faixa.NumeroNfseFinal = final;
+            envio.ConsultarNfseFaixaEnvio.Pagina = "1";
+            String resposta = "";
+            plugin.BeltaroConsultarNfse(envio, servico.Url, certificado, ref resposta);
+            return resposta;
+        }
+
+        private String Cancela(String cpfCnpj, String inscricao, String numero)
         {
             BeltaroCancelarNfseEnvio envio = new BeltaroCancelarNfseEnvio();
             envio.CancelarNfseEnvio = new nfsetipos.CancelarNfseEnvio();
@@ -93,7 +124,7 @@ namespace tests
             envio.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.IdentificacaoNfse = new nfsetipos.tcIdentificacaoNfse();
             nfsetipos.tcIdentificacaoNfse nfse = envio.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.IdentificacaoNfse;
             nfse.Numero = numero;
-            nfse.CpfCnpj = Prestador(cnpj, inscricao).CpfCnpj;
+            nfse.CpfCnpj = Prestador(cpfCnpj, inscricao).CpfCnpj;
             nfse.InscricaoMunicipal = inscricao;
             nfse.CodigoMunicipio = 4317400;
             envio.CancelarNfseEnvio.Pedido.InfPedidoCancelamento.CodigoCancelamento = 2;
@@ -176,16 +207,8 @@ namespace tests
         public void ConsultarNfseRpsPelaIdentificacao()
         {
             Envia(Lote(CNPJ, "400"));
-            BeltaroConsultarNfseRpsEnvio envio = new BeltaroConsultarNfseRpsEnvio();
-            envio.ConsultarNfseRpsEnvio = new nfsetipos.ConsultarNfseRpsEnvio();
-            envio.ConsultarNfseRpsEnvio.Prestador = Prestador(CNPJ, "400");
-            envio.ConsultarNfseRpsEnvio.IdentificacaoRps = new nfsetipos.tcIdentificacaoRps();
-            envio.ConsultarNfseRpsEnvio.IdentificacaoRps.Numero = "2";
-            envio.ConsultarNfseRpsEnvio.IdentificacaoRps.Serie = "E";
-            envio.ConsultarNfseRpsEnvio.IdentificacaoRps.Tipo = 1;
-            String resposta = "";
 
-            plugin.BeltaroConsultarNfseRps(envio, servico.Url, certificado, ref resposta);
+            String resposta = ConsultaRps(CNPJ, "400", "2");
 
             Assert.Equal("2", Valor(resposta, "Numero"));
             Assert.NotEmpty(Valor(resposta, "CodigoVerificacao"));
@@ -195,16 +218,8 @@ namespace tests
         public void ConsultarNfsePorFaixa()
         {
             Envia(Lote(CNPJ, "500"));
-            BeltaroConsultarNfseEnvio envio = new BeltaroConsultarNfseEnvio();
-            envio.ConsultarNfseFaixaEnvio = new nfsetipos.ConsultarNfseFaixaEnvio();
-            envio.ConsultarNfseFaixaEnvio.Prestador = Prestador(CNPJ, "500");
-            envio.ConsultarNfseFaixaEnvio.Faixa = new nfsetipos.ConsultarNfseFaixaEnvioFaixa();
-            envio.ConsultarNfseFaixaEnvio.Faixa.NumeroNfseInicial = "2";
-            envio.ConsultarNfseFaixaEnvio.Faixa.NumeroNfseFinal = "2";
-            envio.ConsultarNfseFaixaEnvio.Pagina = "1";
-            String resposta = "";
 
-            plugin.BeltaroConsultarNfse(envio, servico.Url, certificado, ref resposta);
+            String resposta = ConsultaFaixa(CNPJ, "500", "2", "2");
 
             Assert.Equal("2", Valor(resposta, "Numero"));
         }
@@ -219,6 +234,26 @@ namespace tests
             Assert.Equal("1", Valor(resposta, "Numero"));
             Assert.NotEmpty(Valor(resposta, "DataHora"));
             Assert.Equal(new[] { "" }, Referencias());
+        }
+
+        [Fact]
+        public void PrestadorComCpfVaiComoCpfEmCadaJob()
+        {
+            String resposta = Envia(Lote(CPF, "900"));
+            // Four Cpf: the batch, its two providers and the first taker of lote.xml.
+            int cpfsDoLote = UltimaMensagem().GetElementsByTagName("Cpf").Count;
+            ConsultaRps(CPF, "900", "1");
+            int cpfsDaConsultaRps = UltimaMensagem().GetElementsByTagName("Cpf").Count;
+            ConsultaFaixa(CPF, "900", "1", "1");
+            int cpfsDaConsultaFaixa = UltimaMensagem().GetElementsByTagName("Cpf").Count;
+            String cancelamento = Cancela(CPF, "900", "1");
+
+            Assert.NotEmpty(Valor(resposta, "Protocolo"));
+            Assert.Equal(4, cpfsDoLote);
+            Assert.Equal(1, cpfsDaConsultaRps);
+            Assert.Equal(1, cpfsDaConsultaFaixa);
+            Assert.Single(UltimaMensagem().GetElementsByTagName("Cpf"));
+            Assert.Equal(CPF, Valor(cancelamento, "Cpf"));
         }
 
         [Fact]
