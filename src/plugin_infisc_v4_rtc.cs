@@ -1689,9 +1689,20 @@ namespace plugins
             reqStrm.Write(buffer, 0, buffer.Length);
             reqStrm.Close();
 
-            // HTTP error statuses make GetResponse throw WebException. No catch exists here, so
-            // the exception reaches the calling method.
-            System.Net.WebResponse response = webRequest.GetResponse();
+            // HTTP error statuses make GetResponse throw WebException. A SOAP fault comes with
+            // status 500, so its body is read as the reply; without a response the exception
+            // reaches the calling method.
+            System.Net.WebResponse response;
+            try
+            {
+                response = webRequest.GetResponse();
+            }
+            catch (WebException ex)
+            {
+                if (ex.Response == null)
+                    throw;
+                response = ex.Response;
+            }
             System.IO.StreamReader streamReader = new System.IO.StreamReader(response.GetResponseStream());
             string serviceResult = streamReader.ReadToEnd();
             streamReader.Close();

@@ -220,8 +220,12 @@ namespace tests
             Envia(Lote(CNPJ, "500"));
 
             String resposta = ConsultaFaixa(CNPJ, "500", "2", "2");
+            // The service cannot read an empty final number and answers a SOAP fault with HTTP 500.
+            String recusada = ConsultaFaixa(CNPJ, "500", "1", "");
 
             Assert.Equal("2", Valor(resposta, "Numero"));
+            Assert.Equal("ConsultarNfseFaixaResposta", Documento(recusada).DocumentElement.LocalName);
+            Assert.Single(Documento(recusada).GetElementsByTagName("ListaMensagemRetorno", "*"));
         }
 
         [Fact]
