@@ -1690,8 +1690,8 @@ namespace plugins
             reqStrm.Close();
 
             // HTTP error statuses make GetResponse throw WebException. A SOAP fault comes with
-            // status 500, so its body is read as the reply; without a response the exception
-            // reaches the calling method.
+            // status 500, so its body is read as the reply; any other failure reaches the calling
+            // method.
             System.Net.WebResponse response;
             try
             {
@@ -1699,9 +1699,10 @@ namespace plugins
             }
             catch (WebException ex)
             {
-                if (ex.Response == null)
+                HttpWebResponse erro = ex.Response as HttpWebResponse;
+                if (erro == null || erro.StatusCode != HttpStatusCode.InternalServerError)
                     throw;
-                response = ex.Response;
+                response = erro;
             }
             System.IO.StreamReader streamReader = new System.IO.StreamReader(response.GetResponseStream());
             string serviceResult = streamReader.ReadToEnd();
