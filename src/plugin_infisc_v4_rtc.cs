@@ -1745,11 +1745,12 @@ namespace plugins
 
                 listIdRps = xmlResp.GetElementsByTagName("IdentificacaoRps", "*");
 
-                // Only the first child of the last IdentificacaoRps is kept. When there are
-                // several RPS, earlier ones are overwritten.
+                // Only the first child of the first IdentificacaoRps is kept, the RPS of the first
+                // invoice reported below.
                 foreach (XmlNode nodeidRps in listIdRps)
                 {
                     sNumeroDps = nodeidRps.ChildNodes.Item(0).InnerText;
+                    break;
                 }
 
 
@@ -1962,6 +1963,7 @@ namespace plugins
                 foreach (XmlNode nodeidRps in list)
                 {
                     sNumeroDps = nodeidRps.ChildNodes.Item(0).InnerText;
+                    break;
                 }
                 if (list3 != null && list3.Count > 0)
                 {

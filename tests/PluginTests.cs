@@ -145,6 +145,12 @@ namespace tests
             return Documento(xml).GetElementsByTagName(nome, "*")[0].InnerText;
         }
 
+        /// <summary>The RPS number the reply pairs with its first NFS-e.</summary>
+        private static String RpsDaPrimeiraNfse(String xml)
+        {
+            return Documento(xml).GetElementsByTagName("IdentificacaoRps", "*")[0].FirstChild.InnerText;
+        }
+
         private XmlDocument UltimaMensagem()
         {
             return Documento(servico.Mensagens[servico.Mensagens.Count - 1]);
@@ -201,6 +207,7 @@ namespace tests
 
             Assert.Equal("4", Valor(resposta, "Situacao"));
             Assert.Equal("1", Valor(resposta, "Numero"));
+            Assert.Equal("1", RpsDaPrimeiraNfse(resposta));
         }
 
         [Fact]
@@ -220,10 +227,12 @@ namespace tests
             Envia(Lote(CNPJ, "500"));
 
             String resposta = ConsultaFaixa(CNPJ, "500", "2", "2");
+            String duasNotas = ConsultaFaixa(CNPJ, "500", "1", "2");
             // The service cannot read an empty final number and answers a SOAP fault with HTTP 500.
             String recusada = ConsultaFaixa(CNPJ, "500", "1", "");
 
             Assert.Equal("2", Valor(resposta, "Numero"));
+            Assert.Equal("1", RpsDaPrimeiraNfse(duasNotas));
             Assert.Equal("ConsultarNfseFaixaResposta", Documento(recusada).DocumentElement.LocalName);
             Assert.Single(Documento(recusada).GetElementsByTagName("ListaMensagemRetorno", "*"));
         }
