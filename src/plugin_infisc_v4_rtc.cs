@@ -496,10 +496,11 @@ namespace plugins
                 }
                 catch (Exception ex)
                 {
-                    // When the setting is not numeric, the format call throws. Aliquota then keeps
-                    // its default value while AliquotaSpecified is still copied below.
+                    // When the setting is not numeric, the format call throws. Aliquota then takes
+                    // two decimal places, as when the setting is empty.
                     Log.WriteLine("Erro: " + ex.Message);
                     Log.WriteLine("É permitido apenas tipos numérico para a TAG AliquotaDecimais, não é permitido espaço ou caracteres!");
+                    destvaldecserv.Aliquota = decimal.Parse(origvaldecserv.Aliquota.ToString("########0.00"));
                 }
                 destvaldecserv.AliquotaSpecified = origvaldecserv.AliquotaSpecified;
                 destvaldecserv.DescontoIncondicionado = origvaldecserv.DescontoIncondicionado;

@@ -306,7 +306,7 @@ namespace tests
             String naoNumerico = UltimaMensagem().GetElementsByTagName("Aliquota")[0].InnerText;
 
             Assert.Equal("2.0000", quatroCasas);
-            Assert.Equal("0", naoNumerico);
+            Assert.Equal("2.00", naoNumerico);
         }
 
         [Fact]
