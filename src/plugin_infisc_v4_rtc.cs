@@ -1730,12 +1730,10 @@ namespace plugins
 
             respPref = respPref.Replace("&lt;", "<").Replace("&gt;", ">");
             Log.WriteLine("Resposta convetida: " + respPref);
-            // Parsing happens outside the try, so malformed XML here throws to the caller instead
-            // of producing the E99 reply.
-            xmlResp.LoadXml(respPref);
 
             try
             {
+                xmlResp.LoadXml(respPref);
                 list = xmlResp.GetElementsByTagName("DataEmissao", "*");
                 list1 = xmlResp.GetElementsByTagName("DataEmissao", "*");
                 System.Xml.XmlNodeList list2 = xmlResp.GetElementsByTagName("Numero", "*");
