@@ -589,61 +589,61 @@ namespace plugins
                 #region Tomador
                 if (origidds.Tomador != null)
                 {
-                    nfse_infisc_v4_rtc.tcDadosTomador descTm = destdds.Tomador;
+                    nfse_infisc_v4_rtc.tcDadosTomador destTm = destdds.Tomador;
                     nfsetipos.tcDadosTomador origTm = origidds.Tomador;
 
                     if (origTm.IdentificacaoTomador != null)
                     {
-                        descTm.IdentificacaoTomador = new nfse_infisc_v4_rtc.tcIdentificacaoTomador();
+                        destTm.IdentificacaoTomador = new nfse_infisc_v4_rtc.tcIdentificacaoTomador();
 
                         if (origTm.IdentificacaoTomador.CpfCnpj != null)
                         {
-                            descTm.IdentificacaoTomador.CpfCnpj = new nfse_infisc_v4_rtc.tcCpfCnpj();
-                            descTm.IdentificacaoTomador.CpfCnpj.ItemElementName =
+                            destTm.IdentificacaoTomador.CpfCnpj = new nfse_infisc_v4_rtc.tcCpfCnpj();
+                            destTm.IdentificacaoTomador.CpfCnpj.ItemElementName =
                                 (origTm.IdentificacaoTomador.CpfCnpj.ItemElementName == ItemChoiceType.Cpf)
                                     ? nfse_infisc_v4_rtc.ItemChoiceType.Cpf : nfse_infisc_v4_rtc.ItemChoiceType.Cnpj;
-                            descTm.IdentificacaoTomador.CpfCnpj.Item = origTm.IdentificacaoTomador.CpfCnpj.Item;
+                            destTm.IdentificacaoTomador.CpfCnpj.Item = origTm.IdentificacaoTomador.CpfCnpj.Item;
                         }
 
-                        descTm.IdentificacaoTomador.InscricaoMunicipal = origTm.IdentificacaoTomador.InscricaoMunicipal;
+                        destTm.IdentificacaoTomador.InscricaoMunicipal = origTm.IdentificacaoTomador.InscricaoMunicipal;
                     }
 
-                    descTm.RazaoSocial = origTm.RazaoSocial;
+                    destTm.RazaoSocial = origTm.RazaoSocial;
 
                     if (origTm.Endereco != null)
                     {
-                        descTm.Endereco = new nfse_infisc_v4_rtc.tcEndereco();
+                        destTm.Endereco = new nfse_infisc_v4_rtc.tcEndereco();
 
-                        descTm.Endereco.Endereco = origTm.Endereco.Endereco;
-                        descTm.Endereco.Numero = origTm.Endereco.Numero;
-                        descTm.Endereco.Complemento = origTm.Endereco.Complemento;
-                        descTm.Endereco.Bairro = origTm.Endereco.Bairro;
+                        destTm.Endereco.Endereco = origTm.Endereco.Endereco;
+                        destTm.Endereco.Numero = origTm.Endereco.Numero;
+                        destTm.Endereco.Complemento = origTm.Endereco.Complemento;
+                        destTm.Endereco.Bairro = origTm.Endereco.Bairro;
 
-                        descTm.Endereco.CodigoMunicipioSpecified = origTm.Endereco.CodigoMunicipioSpecified;
+                        destTm.Endereco.CodigoMunicipioSpecified = origTm.Endereco.CodigoMunicipioSpecified;
 
                         // País (assumindo Brasil quando não informado)
-                        descTm.Endereco.CodigoPais =
+                        destTm.Endereco.CodigoPais =
                             (origTm.Endereco.CodigoPais <= 0) ? "1058" : origTm.Endereco.CodigoPais.ToString("D4");
 
-                        descTm.Endereco.Uf = SelecionaUF(origTm.Endereco.Uf);
-                        descTm.Endereco.UfSpecified = true;
+                        destTm.Endereco.Uf = SelecionaUF(origTm.Endereco.Uf);
+                        destTm.Endereco.UfSpecified = true;
 
                         // Regra para código de município IBGE
-                        descTm.Endereco.CodigoMunicipio = (origTm.Endereco.CodigoPais > 0 && origTm.Endereco.CodigoPais != 1058)
+                        destTm.Endereco.CodigoMunicipio = (origTm.Endereco.CodigoPais > 0 && origTm.Endereco.CodigoPais != 1058)
                             ? 9999999
                             : origTm.Endereco.CodigoMunicipio;
 
                         // The UF is selected a second time with the same input, so the value is
                         // the same as above.
-                        descTm.Endereco.Uf = SelecionaUF(origTm.Endereco.Uf);
-                        descTm.Endereco.Cep = origTm.Endereco.Cep;
+                        destTm.Endereco.Uf = SelecionaUF(origTm.Endereco.Uf);
+                        destTm.Endereco.Cep = origTm.Endereco.Cep;
                     }
 
                     if (origTm.Contato != null)
                     {
-                        descTm.Contato = new nfse_infisc_v4_rtc.tcContato();
-                        descTm.Contato.Telefone = origTm.Contato.Telefone;
-                        descTm.Contato.Email = origTm.Contato.Email;
+                        destTm.Contato = new nfse_infisc_v4_rtc.tcContato();
+                        destTm.Contato.Telefone = origTm.Contato.Telefone;
+                        destTm.Contato.Email = origTm.Contato.Email;
                     }
                 }
 
@@ -1676,7 +1676,7 @@ namespace plugins
             webRequest.Method = "POST";
 
             webRequest.ContentType = "text/xml;charset=UTF-8";
-            // An empty SOAPAction header is sent for every operation. The operasion parameter is
+            // An empty SOAPAction header is sent for every operation. The operacao parameter is
             // not used to build it.
             string soapAction = "";
 
