@@ -684,9 +684,6 @@ namespace plugins
             valoresDest = new nfse_infisc_v4_rtc.TCRTCInfoIBSCBS();
 
             // -------- finNFSe (ENUM) ----------
-            valoresDest.finNFSe = nfse_infisc_v4_rtc.TSRTCFinNFSe.Item0;
-
-
             // finNFSe is always Item0 here. No source value is read for it.
             valoresDest.finNFSe = nfse_infisc_v4_rtc.TSRTCFinNFSe.Item0;
             valoresDest.indFinal = nfse_infisc_v4_rtc.TSRTCIndFinal.Item0;
@@ -722,8 +719,6 @@ namespace plugins
             // -------- gRefNFSe (array de string) ----------
             if (declaracaoOrig.IBSCBS.gRefNFSe != null)
             {
-                valoresDest.gRefNFSe = new nfse_infisc_v4_rtc.TCRTCInfoIBSCBS().gRefNFSe;
-
                 // The list of referenced invoices is copied in its source order.
                 valoresDest.gRefNFSe = declaracaoOrig.IBSCBS.gRefNFSe.refNFSe.ToArray();
             }
@@ -804,7 +799,7 @@ namespace plugins
 
             // The raw reply is kept in retorno so that a parse failure goes to the catch, which
             // replaces it with a fixed E99 error response.
-            retorno = orig.ToString();
+            retorno = orig;
 
             try
             {
@@ -1678,9 +1673,7 @@ namespace plugins
             webRequest.ContentType = "text/xml;charset=UTF-8";
             // An empty SOAPAction header is sent for every operation. The operacao parameter is
             // not used to build it.
-            string soapAction = "";
-
-            webRequest.Headers.Add("SOAPAction", soapAction);
+            webRequest.Headers.Add("SOAPAction", "");
             System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding();
             byte[] buffer = encoding.GetBytes(soap);
             // ContentLength is the UTF-8 byte count, not the string length, so accented text is
@@ -2061,14 +2054,14 @@ namespace plugins
 
                 Log.WriteLine("RESPOSTA CONVERTIDA\r\n" + orig);
 
-                xmlResp.LoadXml(orig.ToString());
+                xmlResp.LoadXml(orig);
                 list = xmlResp.GetElementsByTagName("Numero", "*");
                 // Any Numero in the reply is taken as a successful cancellation. The result is
                 // then built from the request data, not from the reply.
                 if (list != null && list.Count > 0)
                 {
                     retorno = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><CancelarNfseResposta xmlns=\"http://www.abrasf.org.br/nfse.xsd\">" +
-                        MontaRetCancelamento(orig.ToString(), envio) + "</CancelarNfseResposta>";
+                        MontaRetCancelamento(orig, envio) + "</CancelarNfseResposta>";
                 }
                 else
                 {
@@ -2112,7 +2105,6 @@ namespace plugins
             // The confirmation time is the local clock at conversion time, not a value sent by the
             // city.
             cdata = System.DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss");
-            string correcao = "";
 
 
 
