@@ -633,9 +633,6 @@ namespace plugins
                             ? 9999999
                             : origTm.Endereco.CodigoMunicipio;
 
-                        // The UF is selected a second time with the same input, so the value is
-                        // the same as above.
-                        destTm.Endereco.Uf = SelecionaUF(origTm.Endereco.Uf);
                         destTm.Endereco.Cep = origTm.Endereco.Cep;
                     }
 
